@@ -49,18 +49,12 @@ namespace Worker.Bases
 		{
 
 		}
-		private static MessageManager handle;
+		private static readonly MessageManager handle = new MessageManager();
 		/// <summary>
-		/// Lazily creates the shared instance without a lock, so two threads calling first at once
-		/// could each build one.
+		/// The shared instance is built once by the static initializer, so every thread gets the same one.
 		/// </summary>
 		public static MessageManager getMessageManager()
 		{
-			if (handle == null)
-			{
-				handle = new MessageManager();
-
-			}
 			return handle;
 		}
 		/// <summary>

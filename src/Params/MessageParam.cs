@@ -1,8 +1,8 @@
 namespace Worker.Params
 {
 	/// <summary>
-	/// Each instance takes the next id from a shared counter, starting at 1; the increment is not
-	/// synchronized.
+	/// Each instance takes the next id from a shared counter, starting at 1; the increment is atomic,
+	/// so threads finishing together never take the same id.
 	/// </summary>
 	class MessageParam
 	{
@@ -10,8 +10,7 @@ namespace Worker.Params
 		static int Id_General;
 		public MessageParam()
 		{
-			Id_General++;
-			Id = Id_General;
+			Id = System.Threading.Interlocked.Increment(ref Id_General);
 		}
 		private object _Data;
 		public object Data
