@@ -4,7 +4,6 @@
  * Built by stubs/user32.targets into libuser32.so beside Worker.dll.
  */
 #include <X11/Xlib.h>
-#include <X11/Xatom.h>
 #include <X11/Xutil.h>
 
 /* The top-level window of hWnd: the first one up that carries WM_STATE, else the one below the root. */

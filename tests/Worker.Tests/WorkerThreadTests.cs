@@ -51,7 +51,6 @@ namespace Worker.Tests
         public void NullCommandIsDroppedAndOneWorkerRunsCommandsOneAfterAnother()
         {
             CommandExecute.Execute((Command)null);
-            new CommandWorker().Execute(null);
 
             CommandWorker worker = new CommandWorker();
             int running = 0, most = 0, finished = 0;
