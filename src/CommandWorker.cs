@@ -112,7 +112,7 @@ namespace Worker
         }
         /// <summary>
         /// Posts the outcome to the window handle captured in Execute; with no handle nothing is
-        /// sent, and any failure is swallowed.
+        /// sent; if posting throws, the callback is invoked on the control's thread instead.
         /// </summary>
         private void _CallBack(Delegate functionCallback, CallbackEvent e)
         {
@@ -125,6 +125,7 @@ namespace Worker
             }
             catch
             {
+                CallBack(functionCallback.Method, e, functionCallback.Target as Control);
             }
         }
     }
