@@ -17,13 +17,13 @@ namespace Worker
         get { return _Param; }
         set { _Param = value; }
       }
-      public Command(Delegate mothodDelegate, CallbackDelagate _calback, object[] paramvalue)
+      public Command(Delegate methodDelegate, CallbackDelagate callback, object[] paramvalue)
       {
-        DelegateParam _Param = new DelegateParam();
-        _Param.Param = paramvalue;
-        _Param.PFunction = mothodDelegate;
-        _Param.Callback = _calback;
-        this.Param = _Param;
+        DelegateParam param = new DelegateParam();
+        param.Param = paramvalue;
+        param.PFunction = methodDelegate;
+        param.Callback = callback;
+        this.Param = param;
       }
     }
 }

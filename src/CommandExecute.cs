@@ -14,10 +14,10 @@ namespace Worker
       w.Execute(cmd);
     }
 
-    public static void Execute(Delegate func, Worker.Delegates.CallbackDelagate calback, object[] paramvalue)
+    public static void Execute(Delegate func, Worker.Delegates.CallbackDelagate callback, object[] paramvalue)
     {
       CommandWorker w = new CommandWorker();
-      w.Execute(func, calback, paramvalue);
+      w.Execute(func, callback, paramvalue);
     }
   }
 }

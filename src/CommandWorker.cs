@@ -16,9 +16,9 @@ namespace Worker
     {      
         private object thisLock = new object();
         IntPtr pHandleControl = IntPtr.Zero;
-        public void Execute(Delegate func, CallbackDelagate calback, object[] paramvalue)
+        public void Execute(Delegate func, CallbackDelagate callback, object[] paramvalue)
         {
-            Command cmd = new Command(func, calback, paramvalue);
+            Command cmd = new Command(func, callback, paramvalue);
             Execute(cmd);
         }
         /// <summary>
