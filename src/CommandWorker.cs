@@ -90,7 +90,7 @@ namespace Worker
                 }
                 else
                 {
-                    _CallBack(_param.Callback, e);
+                    PostCallBack(_param.Callback, e);
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace Worker
         /// Posts the outcome to the window handle captured in Execute; with no handle nothing is
         /// sent; if posting throws, the callback is invoked on the control's thread instead.
         /// </summary>
-        private void _CallBack(Delegate functionCallback, CallbackEvent e)
+        private void PostCallBack(Delegate functionCallback, CallbackEvent e)
         {
             try
             {

@@ -49,13 +49,13 @@ namespace Worker.Bases
 		{
 
 		}
-		private static readonly MessageManager handle = new MessageManager();
+		private static readonly MessageManager instance = new MessageManager();
 		/// <summary>
 		/// The shared instance is built once by the static initializer, so every thread gets the same one.
 		/// </summary>
 		public static MessageManager getMessageManager()
 		{
-			return handle;
+			return instance;
 		}
 		/// <summary>
 		/// Stores the delegate before posting so the entry exists by the time the window reads the
