@@ -64,8 +64,7 @@ namespace Worker
                 {
                     if (_param.Param != null)
                     {
-                        object[] arrObject = _param.Param as object[];
-                        e.Result = method.Invoke(_param.PFunction.Target, arrObject);
+                        e.Result = method.Invoke(_param.PFunction.Target, _param.Param as object[]);
                     }
                     else
                     {

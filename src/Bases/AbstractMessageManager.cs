@@ -72,7 +72,7 @@ namespace Worker.Bases
 			{
 				messageContainer.Add(msgParam.Id, msgParam);
 			}
-			Commons.APIs.PostMessage(pHandle, (uint)Worker.Defines.OWNER_MESSAGE_ID, 0, msgParam.Id);
+			Commons.APIs.PostMessage(pHandle, Worker.Defines.OWNER_MESSAGE_ID, 0, msgParam.Id);
 		}
 		/// <summary>
 		/// Meant to be called from a window's WndProc; any other message number, or an id no longer
@@ -93,8 +93,7 @@ namespace Worker.Bases
 			{
 				if (param.Param != null)
 				{
-					object[] arrParam = param.Param as object[];
-					mInfo.Invoke(param.PFunction.Target, arrParam);
+					mInfo.Invoke(param.PFunction.Target, param.Param as object[]);
 				}
 				else
 				{
